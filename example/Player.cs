@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public static class Player {
 	static readonly string[] scenes = { "MainMenu", "level1", "Car Selection" };
 	// Objects hidden at the start; array entries are named without their index.
-	static readonly string[] hidden = { "NoCoins", "LoadingPanel", "loadingPanel", "Level_Panel", "SettingsPanel",
+	static readonly string[] hidden = { "NoCoins", "LoadingPanel", "loadingPanel", "Level_Panel", "SettingsPanel", "QuitPanel",
 		"no_ads_panel", "ads_panel", "truck", "combat", "ArmyCar", "Scooter", "cars", "levels_objects", "LevelClearPanel",
 		"LevelFailedPanel", "PausePanel", "LevelClear", "LevelFailed", "LevelPaused", "time_img", "Maincanvas" };
 	// Fields that hold values rather than scene objects.

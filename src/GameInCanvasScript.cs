@@ -22,7 +22,7 @@ public class GameInCanvasScript : MonoBehaviour {
 
 	public void Restart ()                                               // level Restart
 	{
-		
+		play_scene_code.instance.Restart ();
 	}
 
 	public void MainMenu ()                                                // level MainMenu

@@ -10,6 +10,7 @@ public class MainManager : MonoBehaviour {
 	public Text coins_text_Level_Panel;
 	public GameObject loadingPanel;
 	public GameObject SettingsPanel;
+	public GameObject QuitPanel;
 	public GameObject no_ads_panel;
 	public GameObject ads_panel;
 	public Color oncolor;
@@ -85,7 +86,7 @@ public class MainManager : MonoBehaviour {
 
 	public void Quit ()
 	{
-
+		QuitPanel.SetActive(true);
 	}
 
 	public void QuitYes ()
@@ -95,6 +96,7 @@ public class MainManager : MonoBehaviour {
 
 	public void QuitNo ()
 	{
+		QuitPanel.SetActive(false);
 	}
 
 	public void soundon ()

@@ -111,9 +111,8 @@ public class play_scene_code : MonoBehaviour {
 	{
 		CameraFollow[PlayerPrefs.GetInt("level_num")].SetActive(false);
 		skip_btn.SetActive (false);
-		// Restarts the countdown from the entry for the saved levels_objects key, which is a
-		// different key from level_num.
-		remainingtime = time [PlayerPrefs.GetInt("levels_objects")];
+		// Restarts the countdown from the saved level's time.
+		remainingtime = time [PlayerPrefs.GetInt("level_num")];
 		skip_btn_bool = true;
 			time_img.gameObject.SetActive (true);
 			Maincanvas.gameObject.SetActive(true);
@@ -145,6 +144,14 @@ public class play_scene_code : MonoBehaviour {
         {
             next_btn.SetActive(false);
         }
+        // A level not passed before opens the next one and pays its reward of 500.
+        if (PlayerPrefs.GetInt("level_num") >= PlayerPrefs.GetInt("unlocked_levels"))
+        {
+            PlayerPrefs.SetInt("unlocked_levels", PlayerPrefs.GetInt("level_num") + 1);
+            PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + 500);
+        }
+        misions_complete_number();
+        rewared_money();
         // The ad is requested at 0.2 seconds, before time is frozen at 0.5 seconds; Invoke would
         // not fire once timeScale is 0.
         Invoke("ads", 0.2f);
@@ -222,9 +229,7 @@ public class play_scene_code : MonoBehaviour {
         displayMinutes = (int)timerCounter / 60;
         displaySeconds = (int)timerCounter % 60;
         displayFractionSeconds = (int)((timerCounter * 100) % 100);
-        // The values go in as strings, so the 00 format has no effect and single digits are not
-        // padded.
-        Timer_text = "" + string.Format("{0:00}:{1:00}:{2:00}", displayMinutes.ToString(), displaySeconds.ToString(), displayFractionSeconds.ToString()); ;
+        Timer_text = "" + string.Format("{0:00}:{1:00}:{2:00}", displayMinutes, displaySeconds, displayFractionSeconds); ;
         return Timer_text;
     }
 

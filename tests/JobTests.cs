@@ -106,6 +106,24 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void QuitAsksThenStopsThePlayer ()
+	{
+		Start ("", "MainManager.Quit");
+		Assert.True (Shown ("QuitPanel"));
+		Do ("MainManager.QuitNo");
+		Assert.False (Shown ("QuitPanel"));
+		foreach (var quit in new[] { "MainManager.QuitYes", "MainManager.PolicyDecline" }) {
+			var output = new StringWriter ();
+			Console.SetOut (output);
+			Console.SetIn (new StringReader (quit + "\nMainManager.Quit\n"));
+			Player.Main ();
+			Assert.EndsWith (quit + "\nquit\n", output.ToString ());
+		}
+		Assert.EndsWith ("quit\n", Level ("", 0, "play_scene_code.QuitYes"));
+		Assert.False (Application.isPlaying);
+	}
+
+	[Fact]
 	public void AdPanelsClose ()
 	{
 		foreach (var script in new[] { "MainManager", "play_scene_code" }) {
@@ -194,7 +212,7 @@ public class JobTests {
 		Assert.Equal (O ("startingPoint3").transform.position, O ("cars2").transform.position);
 		Assert.Equal (O ("startingPoint3").transform.rotation, O ("cars2").transform.rotation);
 		Assert.Equal (("4", "40", "40"), (Text ("curnt_misoin_text"), Text ("coin_win_panel_text"), Text ("coin_lose_panel_text")));
-		Assert.EndsWith (":29:63", Text ("RemainingTime"));
+		Assert.Equal ("01:29:63", Text ("RemainingTime"));
 	}
 
 	[Fact]
@@ -210,6 +228,32 @@ public class JobTests {
 		Assert.Equal (1, Time.timeScale);
 		Do ("wait 0.1");
 		Assert.Equal (0, Time.timeScale);
+	}
+
+	[Fact]
+	public void SkipRestartsTheCountdownThatFailsTheLevel ()
+	{
+		Level ("", 3, "wait 91");
+		Assert.False (Shown ("LevelFailedPanel"));
+		Do ("play_scene_code.Skip");
+		Assert.True (!Shown ("CameraFollow3") && Shown ("CameraFollow2") && !Shown ("skip_btn") && Shown ("time_img") && Shown ("Maincanvas") && !Shown ("gameIn_canvas"));
+		Do ("wait 89.9");
+		Assert.False (Shown ("LevelFailedPanel"));
+		Do ("wait 0.2");
+		Assert.True (Shown ("LevelFailedPanel") && Shown ("gameIn_canvas"));
+	}
+
+	[Fact]
+	public void ClearingANewLevelOpensTheNextAndPays ()
+	{
+		var output = Level ("coins=100 unlocked_levels=2", 2, "play_scene_code.LevelClear", "wait 0.5");
+		Assert.True (Shown ("LevelClearPanel") && Shown ("gameIn_canvas") && !Shown ("ControllerCanvas") && Shown ("next_btn"));
+		Assert.Equal ((3, 600, 2), (PlayerPrefs.GetInt ("unlocked_levels"), PlayerPrefs.GetInt ("coins"), Ads (output)));
+		Assert.Equal (("3 / 20", "500", 0f), (Text ("complete_misions_num_text"), Text ("reward_text"), Time.timeScale));
+		Level ("coins=100 unlocked_levels=5", 2, "play_scene_code.LevelClear");
+		Assert.Equal ((5, 100), (PlayerPrefs.GetInt ("unlocked_levels"), PlayerPrefs.GetInt ("coins")));
+		Level ("unlocked_levels=19", 19, "play_scene_code.LevelClear");
+		Assert.True (!Shown ("next_btn") && PlayerPrefs.GetInt ("unlocked_levels") == 20);
 	}
 
 	[Fact]
@@ -235,6 +279,8 @@ public class JobTests {
 		Assert.True (PlayerPrefs.GetInt ("level_num") == 3 && Engine.loads == 3 && Shown ("levels_objects3"));
 		Do ("GameInCanvasScript.Pause", "play_scene_code.Restart");
 		Assert.True (Engine.scene == 1 && Engine.loads == 4 && Time.timeScale == 1);
+		Do ("GameInCanvasScript.Pause", "GameInCanvasScript.Restart");
+		Assert.True (Engine.scene == 1 && Engine.loads == 5 && Time.timeScale == 1);
 		foreach (var (action, scene) in new[] { ("play_scene_code.MainMenu", 0), ("GameInCanvasScript.MainMenu", 0), ("play_scene_code.level_selection", 2) }) {
 			Level ("", 0, action);
 			Assert.Equal (scene, Engine.scene);
