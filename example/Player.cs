@@ -68,12 +68,11 @@ public static class Player {
 	// Prints the lines of the screen that differ from before, or the scene and its whole screen when one loaded.
 	static void Show (Dictionary<string, string> before, int loads)
 	{
-		if (Engine.loads != loads) {
+		bool loaded = Engine.loads != loads;
+		if (loaded)
 			Console.WriteLine ($"scene: {Engine.scene} {scenes[Engine.scene]}");
-			before = Screen ().ToDictionary (p => p.Key, p => p.Value.EndsWith (": ") || p.Value.EndsWith ("position: (0, 0, 0) rotation: (0, 0, 0)") ? p.Value : null);
-		}
 		foreach (var (key, line) in Screen ())
-			if (before[key] != line)
+			if (loaded ? !line.EndsWith (": ") && !line.EndsWith ("position: (0, 0, 0) rotation: (0, 0, 0)") : before[key] != line)
 				Console.WriteLine (line);
 	}
 

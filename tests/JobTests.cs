@@ -39,6 +39,7 @@ public class JobTests {
 	static bool Shown (string name) => O (name).activeSelf;
 	static string Text (string name) => O (name).GetComponent<Text> ().text;
 	static Color Colour (string name) => O (name).GetComponent<Image> ().color;
+	static Color[] SteeringColours () => new[] { "accelerometer_btn", "control_btn", "steering_btn" }.Select (Colour).ToArray ();
 	static int Ads (string output) => output.Split ('\n').Count (l => l == "ad shown");
 
 	[Fact]
@@ -47,7 +48,7 @@ public class JobTests {
 		Start ("coins=700 controls=2");
 		Assert.All (new[] { "coins_text", "coins_text_Car_Panel", "coins_text_Level_Panel" }, t => Assert.Equal ("700", Text (t)));
 		Assert.True (Shown ("LoadingPanelMain") && Shown ("truck") && !Shown ("combat") && !Shown ("ArmyCar") && !Shown ("Scooter"));
-		Assert.Equal (new[] { off, off, on }, new[] { "accelerometer_btn", "control_btn", "steering_btn" }.Select (Colour));
+		Assert.Equal (new[] { off, off, on }, SteeringColours ());
 		Do ("wait 7.9");
 		Assert.True (Shown ("LoadingPanelMain"));
 		Do ("wait 0.1");
@@ -75,11 +76,11 @@ public class JobTests {
 		Assert.True (PlayerPrefs.GetInt ("controls") == 2 && !RCC_Settings.Instance.useAccelerometerForSteering && RCC_Settings.Instance.useSteeringWheelForSteering);
 		Do ("MainManager.Accelerometer");
 		Assert.True (RCC_Settings.Instance.useAccelerometerForSteering && !RCC_Settings.Instance.useSteeringWheelForSteering);
-		Assert.Equal (new[] { on, off, off }, new[] { "accelerometer_btn", "control_btn", "steering_btn" }.Select (Colour));
+		Assert.Equal (new[] { on, off, off }, SteeringColours ());
 		Do ("MainManager.ControlButtons", "Car_Selection.back_btn");
 		Assert.Equal (1, PlayerPrefs.GetInt ("controls"));
 		Assert.False (RCC_Settings.Instance.useAccelerometerForSteering || RCC_Settings.Instance.useSteeringWheelForSteering);
-		Assert.Equal (new[] { off, on, off }, new[] { "accelerometer_btn", "control_btn", "steering_btn" }.Select (Colour));
+		Assert.Equal (new[] { off, on, off }, SteeringColours ());
 	}
 
 	[Fact]
