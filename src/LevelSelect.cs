@@ -64,8 +64,8 @@ public Text coins_text_Level_Panel;
 		
 
 
-		// Shows one ad right away and a second one 4.3 seconds later, after the scene load
-		// scheduled at 4 seconds has begun.
+		// Shows one ad right away; the one asked for at 4.3 seconds never shows, as the scene load
+		// at 4 seconds drops this object first.
 		AdsPlugin.Instance.ShowAd();
 		Invoke("ads", 4.3f);
 

@@ -86,11 +86,12 @@ public class play_scene_code : MonoBehaviour {
         remainingtime -= Time.deltaTime;
         RemainingTime.text = timer_label(remainingtime);
 	// The countdown runs from the start but only fails the level once skip_btn_bool is set by
-	// Skip.
+	// Skip, and only once.
 	if (skip_btn_bool)
 		{
 		if(remainingtime <= 0)
 		{
+			skip_btn_bool = false;
 			LevelFailed();
 		}
 	}

@@ -240,8 +240,10 @@ public class JobTests {
 		Assert.True (!Shown ("CameraFollow3") && Shown ("CameraFollow2") && !Shown ("skip_btn") && Shown ("time_img") && Shown ("Maincanvas") && !Shown ("gameIn_canvas"));
 		Do ("wait 89.9");
 		Assert.False (Shown ("LevelFailedPanel"));
-		Do ("wait 0.2");
-		Assert.True (Shown ("LevelFailedPanel") && Shown ("gameIn_canvas"));
+		var output = Do ("wait 0.2", "wait 1");
+		Assert.True (Shown ("LevelFailedPanel") && Shown ("gameIn_canvas") && Ads (output) == 1);
+		Do ("play_scene_code.Resume", "wait 0.1");
+		Assert.False (Shown ("LevelFailedPanel"));
 	}
 
 	[Fact]
