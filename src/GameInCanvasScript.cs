@@ -48,7 +48,7 @@ public class GameInCanvasScript : MonoBehaviour {
 	{
 		// Both the driving controls and the result panels are hidden so only the pause panel takes
 		// input.
-		rcc_canvas.gameObject.SetActive (false);
+		rcc_canvas.SetActive (false);
 		LevelClear .SetActive (false);
 		LevelFailed .SetActive (false);
 		LevelPaused .SetActive (true);

@@ -116,7 +116,7 @@ public class play_scene_code : MonoBehaviour {
 		remainingtime = time [PlayerPrefs.GetInt("level_num")];
 		skip_btn_bool = true;
 			time_img.gameObject.SetActive (true);
-			Maincanvas.gameObject.SetActive(true);
+			Maincanvas.SetActive(true);
 		gameIn_canvas.SetActive(false);
 	}
     public void ads()
@@ -133,8 +133,8 @@ public class play_scene_code : MonoBehaviour {
     }
     public void LevelClear()
     {
-        ControllerCanvas.gameObject.SetActive(false);
-        ControllerCanvas1.gameObject.SetActive(false);
+        ControllerCanvas.SetActive(false);
+        ControllerCanvas1.SetActive(false);
         gameIn_canvas.SetActive(true);
         LevelClearPanel.SetActive(true);
         LevelFailedPanel.SetActive(false);
@@ -161,8 +161,8 @@ public class play_scene_code : MonoBehaviour {
 
     public void LevelFailed()
     {
-        ControllerCanvas.gameObject.SetActive(false);
-        ControllerCanvas1.gameObject.SetActive(false);
+        ControllerCanvas.SetActive(false);
+        ControllerCanvas1.SetActive(false);
         gameIn_canvas.SetActive(true);
         LevelClearPanel.SetActive(false);
         LevelFailedPanel.SetActive(true);
@@ -175,8 +175,8 @@ public class play_scene_code : MonoBehaviour {
     public void LevelPause()
     {
        
-		ControllerCanvas.gameObject.SetActive(false);
-		ControllerCanvas1.gameObject.SetActive(false);
+		ControllerCanvas.SetActive(false);
+		ControllerCanvas1.SetActive(false);
 		gameIn_canvas.SetActive(true);
 		LevelClearPanel.SetActive(false);
 		LevelFailedPanel.SetActive(false);

@@ -23,8 +23,6 @@ namespace UnityEngine {
 			Engine.objects.Add (this);
 		}
 
-		public GameObject gameObject => this;
-
 		public void SetActive (bool value) => activeSelf = value;
 
 		public Component AddComponent (Type type)
