@@ -75,7 +75,7 @@ public class Car_Selection : MonoBehaviour
 			unlock_me_btn2.SetActive(false);
 			unlock_me_btn3.SetActive(false);
 			locked_img.SetActive (false);
-			car_lock.text = string.Empty.ToString ();
+			car_lock.text = string.Empty;
 		} 
 
 		if (my_car == 1 && PlayerPrefs.GetInt ("lockedcar1") == 0) {
@@ -122,7 +122,7 @@ public class Car_Selection : MonoBehaviour
 			unlock_me_btn1.SetActive (false);
 			unlock_me_btn2.SetActive (false);
 			unlock_me_btn3.SetActive (false);
-			car_lock.text = string.Empty.ToString ();
+			car_lock.text = string.Empty;
 		} 
 
 		if (my_car == 2 && PlayerPrefs.GetInt ("lockedcar2") == 1) {
@@ -133,7 +133,7 @@ public class Car_Selection : MonoBehaviour
 			unlock_me_btn1.SetActive (false);
 			unlock_me_btn2.SetActive (false);
 			unlock_me_btn3.SetActive (false);
-			car_lock.text = string.Empty.ToString ();
+			car_lock.text = string.Empty;
 		} 
 
 		if (my_car == 3 && PlayerPrefs.GetInt ("lockedcar3") == 1) {
@@ -144,7 +144,7 @@ public class Car_Selection : MonoBehaviour
 			unlock_me_btn1.SetActive (false);
 			unlock_me_btn2.SetActive (false);
 			unlock_me_btn3.SetActive (false);
-			car_lock.text = string.Empty.ToString ();
+			car_lock.text = string.Empty;
 		} 
 		//Enable and Disable cars
 		if (my_car == 0)

@@ -29,7 +29,7 @@ public Text coins_text_Level_Panel;
 			// Uses a strict less-than, so the highest open level still shows the 500 reward while
 			// the ones before it show pass.
 			if (i < PlayerPrefs.GetInt("unlocked_levels")) {
-				rewarded_text[i].text = ("pass").ToString();
+				rewarded_text[i].text = "pass";
 			}
 			else
 			{

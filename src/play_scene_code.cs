@@ -230,7 +230,7 @@ public class play_scene_code : MonoBehaviour {
         displayMinutes = (int)timerCounter / 60;
         displaySeconds = (int)timerCounter % 60;
         displayFractionSeconds = (int)((timerCounter * 100) % 100);
-        Timer_text = "" + string.Format("{0:00}:{1:00}:{2:00}", displayMinutes, displaySeconds, displayFractionSeconds); ;
+        Timer_text = string.Format("{0:00}:{1:00}:{2:00}", displayMinutes, displaySeconds, displayFractionSeconds);
         return Timer_text;
     }
 
