@@ -55,12 +55,12 @@ public Text coins_text_Level_Panel;
 	
 		}
 	
-	public void LevelSelection(int a)
+	public void LevelSelection(int level)
 	{
 		AudioScript.instanceOfAudioScript.playButtonClickSound();
 		loadingPanel.SetActive(true);
 		// The play scene reads level_num to choose which level object and start point to enable.
-		PlayerPrefs.SetInt("level_num",a);  
+		PlayerPrefs.SetInt("level_num",level);  
 		
 
 

@@ -53,9 +53,9 @@ public class play_scene_code : MonoBehaviour {
         Time.timeScale = 1;
 
         // level_num is 0-based; the mission label shows it plus one.
-        int  a = PlayerPrefs.GetInt("level_num");           
+        int  level = PlayerPrefs.GetInt("level_num");           
 
-        curnt_misoin_text.text = (a + 1).ToString();
+        curnt_misoin_text.text = (level + 1).ToString();
 
         for (int i = 0; i < cars.Length; i++)
         {
@@ -66,14 +66,14 @@ public class play_scene_code : MonoBehaviour {
 
         for (int i = 0; i < levels_objects.Length; i++)
         {
-            print(a + "getvalue");
-            if (i == a)
+            print(level + "getvalue");
+            if (i == level)
             {
-                levels_objects[a].SetActive(true);
+                levels_objects[level].SetActive(true);
                 // Needs an object named startingPoint followed by the level index, for example
                 // startingPoint3 for level 3.
-                cars[PlayerPrefs.GetInt("selectedCar")].transform.position = GameObject.Find("startingPoint" + a).transform.position;
-                cars[PlayerPrefs.GetInt("selectedCar")].transform.rotation = GameObject.Find("startingPoint" + a).transform.rotation;
+                cars[PlayerPrefs.GetInt("selectedCar")].transform.position = GameObject.Find("startingPoint" + level).transform.position;
+                cars[PlayerPrefs.GetInt("selectedCar")].transform.rotation = GameObject.Find("startingPoint" + level).transform.rotation;
                 // time must have at least as many entries as levels_objects.
                 remainingtime = time[i];
             }
