@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/JOBS.md, each driven through the player's actions on a saved game.
-public class JobTests {
+// Tests of what a player does in the game, each driven through the player's actions on a saved game.
+public class GameTests {
 	static readonly Color on = new Color (0, 1, 0, 1), off = new Color (0.5f, 0.5f, 0.5f, 1);
 
 	// Starts the player afresh on the saved values given ("key=value ..."), then runs the actions.
