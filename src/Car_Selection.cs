@@ -239,8 +239,8 @@ public class Car_Selection : MonoBehaviour
 
 	public void prev ()            //prev car
 	{
-		// These are separate ifs, not else-ifs: after one step the next test can match too, so any
-		// start value from 0 to 3 falls through to -1.
+		// These are separate ifs, but they test upward, so a press steps down once; prev is hidden
+		// at car 0.
 		if (my_car == 0) {
 			my_car = my_car - 1;
 				PlayerPrefs.SetInt("selectedCar",my_car);
